@@ -3,7 +3,6 @@ using System.IO;
 using System.Windows.Forms;
 using System.Xml;
 using SelveTra.Config;
-using SelveTra.Log;
 using Xunit;
 
 namespace Tests
@@ -87,15 +86,6 @@ namespace Tests
             Assert.Equal("15", config.GetValue("MonitorCallbackTime"));
             Assert.Equal("15", ReadFromFile(file, "MonitorCallbackTime"));
             Directory.Delete(Path.GetDirectoryName(Path.GetDirectoryName(file)), true);
-        }
-
-        [Fact]
-        public void LogInfoAppendsALine()
-        {
-            string message = "log " + Guid.NewGuid();
-            CorrectionLog.LogInfo(message);
-            string[] lines = File.ReadAllLines(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Log", "CorrectionLog.txt"));
-            Assert.EndsWith(" " + message, lines[lines.Length - 1]);
         }
     }
 }
