@@ -117,25 +117,25 @@ namespace SelveTra.Config
             {
                 throw new ArgumentNullException("settings");
             }
-            XmlWriterSettings settings2 = new XmlWriterSettings();
-            settings2.Indent = true;
-            using (XmlWriter writer = XmlWriter.Create(this.m_xmlPath, settings2))
+            XmlWriterSettings writerSettings = new XmlWriterSettings();
+            writerSettings.Indent = true;
+            using (XmlWriter writer = XmlWriter.Create(this.m_xmlPath, writerSettings))
             {
                 writer.WriteStartElement("settings");
-                foreach (string str in settings.Keys)
+                foreach (string key in settings.Keys)
                 {
-                    writer.WriteElementString(str, settings[str]);
+                    writer.WriteElementString(key, settings[key]);
                 }
                 writer.WriteEndElement();
             }
         }
 
-        private void WriteElement(string nodeName, string innerText, XmlWriter xr)
+        private void WriteElement(string nodeName, string innerText, XmlWriter writer)
         {
-            xr.WriteStartElement(nodeName);
-            xr.WriteString(innerText);
-            xr.WriteEndElement();
-            xr.WriteString(Environment.NewLine);
+            writer.WriteStartElement(nodeName);
+            writer.WriteString(innerText);
+            writer.WriteEndElement();
+            writer.WriteString(Environment.NewLine);
         }
     }
 }
