@@ -39,7 +39,6 @@ namespace SelveTra.Config
                 {
                     Directory.CreateDirectory(directoryName);
                 }
-                XmlDocument document = new XmlDocument();
                 using (XmlWriter w = new XmlTextWriter(this.m_xmlPath, Encoding.UTF8))
                 {
                     w.WriteStartDocument();
@@ -53,7 +52,6 @@ namespace SelveTra.Config
                     }
                     w.WriteEndElement();
                     w.WriteEndDocument();
-                    document.Save(w);
                 }
                 this.m_settingsDic = this.LoadSettings(this.m_xmlPath);
             }
