@@ -17,7 +17,7 @@ namespace SelveTra.Helper
         /// <returns></returns>
         public static bool HttpRequestByFile(string ip, string port, string repertory, string filePath)
         {
-            bool flag = false;
+            bool success = false;
 
             // url
             string url = "http://" + ip + ":" + port + "/" + repertory;
@@ -39,7 +39,7 @@ namespace SelveTra.Helper
             // 判断是否执行成功
             if (response != null && response.StatusCode == HttpStatusCode.OK)
             {
-                flag = true;
+                success = true;
             }
             else
             {
@@ -47,9 +47,9 @@ namespace SelveTra.Helper
                 // and returns false.
                 CorrectionLog.LogInfo("Http访问失败：");
                 CorrectionLog.LogInfo(response == null ? "IRestResponse is null" : response.StatusCode.ToString());
-                flag = false;
+                success = false;
             }
-            return flag;
+            return success;
         }
 
     }
